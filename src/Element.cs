@@ -158,12 +158,18 @@ namespace ElneNex
 
                 if (l.Length > 2 && l[0] == '[' && l[l.Length - 1] == ']')
                 {
-                    // A new header closes the previous record. The field values are not reset, so
-                    // a later record inherits any key it omits from the one before.
+                    // A new header closes the previous record, and the next record starts from the
+                    // sentinels, so it inherits no key it omits from the one before.
                     if (headerName != null)
                     {
                         resultList.Add(new Element(thisShellConfiguration, thisElementGroup, thisAtomicNumber, thisYearDiscovered,
                             thisAtomicMass, thisBoilingPoint, thisMeltingPoint, thisSymbol, headerName));
+                        thisSymbol = null;
+                        thisAtomicNumber = -1;
+                        thisAtomicMass = thisBoilingPoint = thisMeltingPoint = -1f;
+                        thisYearDiscovered = int.MaxValue;
+                        thisShellConfiguration = null;
+                        thisElementGroup = ElementGroup.None;
                     }
                     // Requiring more than 2 characters means an empty "[]" is not taken as a
                     // header and falls through to key parsing.

@@ -1,0 +1,34 @@
+using System;
+using System.Diagnostics;
+
+namespace ElneNex
+{
+    /// <summary>
+    /// The program's entry points.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Opens a target, such as a URL, with the desktop's opener.
+        /// </summary>
+        public static void Start(string target)
+        {
+            try
+            {
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                {
+                    Process.Start(target);
+                }
+                else
+                {
+                    // Mono's shell-execute never reaches xdg-open.
+                    Process.Start("xdg-open", target);
+                }
+            }
+            catch (Exception ex)
+            {
+                ex.ShowError();
+            }
+        }
+    }
+}
