@@ -1,5 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Windows.Forms;
+using ElneNex.Forms;
+using ElneNex.Properties;
 
 namespace ElneNex
 {
@@ -8,6 +11,17 @@ namespace ElneNex
     /// </summary>
     public static class Program
     {
+        /// <summary>
+        /// Runs the main window, then saves the user's settings.
+        /// </summary>
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(new MainForm());
+            Settings.Default.Save();
+        }
+
         /// <summary>
         /// Opens a target, such as a URL, with the desktop's opener.
         /// </summary>
