@@ -82,8 +82,7 @@ namespace ElneNex.Forms
 
             menuItemGoogle.Tag = "http://www.google.ca/#hl=en&source=hp&biw=1680&bih=892&q=" + element.Name;
             menuItemWebElements.Tag = "http://www.webelements.com/" + element.Name;
-            // This target has no scheme, unlike the other three.
-            menuItemImageOf.Tag = "www.images-of-elements.com/" + element.Name + ".php";
+            menuItemImageOf.Tag = "http://www.images-of-elements.com/" + element.Name + ".php";
         }
 
         private void menuItemSaveAs_Click(object sender, EventArgs e)
@@ -251,6 +250,7 @@ namespace ElneNex.Forms
             labelShells.TextAlign = ContentAlignment.MiddleLeft;
             // pictureBoxDiagram
             pictureBoxDiagram.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Right;
+            pictureBoxDiagram.ContextMenuStrip = contextMenuSave;
             pictureBoxDiagram.Location = new Point(454, 12);
             pictureBoxDiagram.Name = "pictureBoxDiagram";
             pictureBoxDiagram.Size = new Size(404, 390);

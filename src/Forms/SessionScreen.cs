@@ -20,6 +20,10 @@ namespace ElneNex.Forms {
 
 			private readonly List<Element> elementList;
 			/// <summary>
+			/// Every element of the session's range, for the distractors of the last rounds.
+			/// </summary>
+			private readonly Element[] sessionElements;
+			/// <summary>
 			/// A stack, so enumerating it yields the most recent miss first.
 			/// </summary>
 			private readonly Stack<Element> wrongAnswers = new Stack<Element> ();
@@ -82,8 +86,11 @@ namespace ElneNex.Forms {
 				}
 				// Trim before the first round so the first question comes from the chosen range.
 				this.Difficulty = difficulty;
-				this.SetupRound();
+				this.sessionElements = this.elementList.ToArray();
+				// The grammar is built before the first question leaves the pool, so its answer
+				// can be spoken too.
 				this.SetupSpeechRecognition();
+				this.SetupRound();
 			}
 		
 
@@ -166,13 +173,13 @@ namespace ElneNex.Forms {
 			}
 
 
-			var elementListCopy = new List<Element> (this.elementList);
+			var elementListCopy = this.sessionElements.Where (element => element != this.question).ToList();
 
 			// Top up to five distractors. With more than five in the pool, a random pick is added
 			// only if it isn't already present.
 			while (list.Count < 5) {
-				// With five or fewer left, five distinct ones may not exist, so repeats from the
-				// copy are allowed.
+				// With five or fewer left in the pool, the distractors come from the session's
+				// other elements, and repeats are allowed.
 				if (this.elementList.Count <= 5)
 					list.Add (GetRandomElement (elementListCopy));
 				else {

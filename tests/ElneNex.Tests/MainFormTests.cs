@@ -68,11 +68,58 @@ namespace ElneNex.Tests
                 Raise(iodine, "OnMouseEnter", EventArgs.Empty);
 
                 Assert.Equal(ElementGroup.Halogen, Field<ElementGroupDisplay>(form, "elementGroupDisplay").IsolatedGroup);
+                Assert.Same(iodine.Element, Field<Element>(Field<ElementInfoDisplay>(form, "elementInfoDisplay"), "element"));
+                Assert.Same(iodine.Element, Field<Element>(Field<AnimatedBohrDiagram>(form, "animatedBohrDiagram"), "lastElement"));
             }
         }
 
         [Fact]
-        public void HoveringALegendGroupDisablesTheCellsOutsideIt()
+        public void ClickingTheDiagramStepsItsDirection()
+        {
+            using (AnimatedBohrDiagram diagram = new AnimatedBohrDiagram())
+            {
+                MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0);
+                string steps = Field<Drawing.Rotation>(diagram, "orbitDirection").ToString();
+                for (int i = 0; i < 3; i++)
+                {
+                    Raise(diagram, "OnMouseDown", click);
+                    steps += "," + Field<Drawing.Rotation>(diagram, "orbitDirection");
+                }
+
+                Assert.Equal("Clockwise,CounterClockwise,None,Clockwise", steps);
+            }
+        }
+
+        [Fact]
+        public void ClickingACellSelectsItAndOpensItsDetails()
+        {
+            using (MainForm form = new MainForm())
+            using (Timer closer = new Timer { Interval = 100 })
+            {
+                form.Show();
+                ElementCell[] cells = form.Controls.OfType<ElementCell>().ToArray();
+                string shown = null;
+                closer.Tick += (sender, e) =>
+                {
+                    foreach (ElementInfoForm details in Application.OpenForms.OfType<ElementInfoForm>().ToArray())
+                    {
+                        shown = details.Text;
+                        details.Close();
+                    }
+                };
+                closer.Start();
+
+                Raise(cells[7], "OnClick", EventArgs.Empty);
+                Assert.Equal(cells[7].Element.Name, shown);
+                Raise(cells[25], "OnClick", EventArgs.Empty);
+
+                Assert.Equal(cells[25].Element.Name, shown);
+                Assert.Equal(new[] { cells[25] }, cells.Where(c => c.Selected));
+            }
+        }
+
+        [Fact]
+        public void HoveringTheLegendOrTheIndicatorDisablesTheCellsOutsideTheGroup()
         {
             using (MainForm form = new MainForm())
             {
@@ -85,6 +132,15 @@ namespace ElneNex.Tests
                 Assert.Equal(new[] { "F", "Cl", "Br", "I", "At", "Ts" }, cells.Where(c => c.Enabled).Select(c => c.Element.Symbol));
 
                 Raise(legend, "OnMouseLeave", EventArgs.Empty);
+
+                Assert.All(cells, c => Assert.True(c.Enabled));
+
+                BottomGroupIndicator indicator = Field<BottomGroupIndicator>(form, "bottomGroupIndicator");
+                Raise(indicator, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 2, indicator.Height * 3 / 4, 0));
+
+                Assert.Equal(Enumerable.Range(89, 15), cells.Where(c => c.Enabled).Select(c => c.Element.AtomicNumber));
+
+                Raise(indicator, "OnMouseLeave", EventArgs.Empty);
 
                 Assert.All(cells, c => Assert.True(c.Enabled));
             }
