@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -11,7 +10,6 @@ namespace ElneNex.Forms
     /// </summary>
     public class PostGameScreen : UserControl
     {
-        private IContainer components;
         private Label labelMatches;
         private Label labelMismatches;
         private Label labelMissed;
@@ -48,15 +46,6 @@ namespace ElneNex.Forms
             {
                 listBoxMissed.Items.Add(element.Name + " (" + element.Symbol + ")");
             }
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
         private void InitializeComponent()
