@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -20,7 +19,6 @@ namespace ElneNex.Forms
 
         private readonly Element[] elements;
         private ElementCell selectedCell;
-        private IContainer components;
         private MenuStrip menuStrip;
         private ToolStripMenuItem menuItemGuessTheElement;
         private ElementInfoDisplay elementInfoDisplay;
@@ -143,18 +141,8 @@ namespace ElneNex.Forms
             }
         }
 
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            components = new Container();
             menuStrip = new MenuStrip();
             menuItemGuessTheElement = new ToolStripMenuItem();
             elementInfoDisplay = new ElementInfoDisplay();
