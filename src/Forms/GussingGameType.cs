@@ -1,8 +1,8 @@
 namespace ElneNex.Forms
 {
     /// <summary>
-    /// Represents what a guessing session presents: a symbol to name, or an element to give the
-    /// symbol of.
+    /// Represents what a guessing session asks for: PresentAcronym shows a name and offers symbols,
+    /// PresentElement shows a symbol and offers names.
     /// </summary>
     public enum GussingGameType
     {

@@ -262,11 +262,11 @@ namespace ElneNex.Forms {
 
 
 		/// <summary>
-		/// The button texts set here are also what speech input is matched against. PresentAcronym
-		/// shows the symbol and offers names, and the other mode does the reverse.
+		/// The button texts set here are also what speech input is matched against. PresentElement
+		/// shows the symbol and offers names, and PresentAcronym does the reverse.
 		/// </summary>
 		private void SetText () {
-			if (this.gameType == GussingGameType.PresentAcronym) {
+			if (this.gameType == GussingGameType.PresentElement) {
                 this.buttonOption1.Text = this.option1.Name;
                 this.buttonOption2.Text = this.option2.Name;
                 this.buttonOption3.Text = this.option3.Name;

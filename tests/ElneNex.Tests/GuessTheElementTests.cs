@@ -69,7 +69,7 @@ namespace ElneNex.Tests
         {
             using (GuessTheElementForm form = OpenGame())
             {
-                SessionScreen session = Start(form, "radioEasy", "radioGuessName");
+                SessionScreen session = Start(form, "radioEasy", "radioGuessAcro");
                 List<string> asked = new List<string>();
                 List<string> missed = new List<string>();
 
@@ -147,7 +147,7 @@ namespace ElneNex.Tests
         }
 
         [Fact]
-        public void ATypedNameAnswersARoundOfPresentAcronym()
+        public void ATypedNameAnswersARoundOfGuessElementName()
         {
             TextReader original = Console.In;
             TypedInput input = new TypedInput();
@@ -156,7 +156,7 @@ namespace ElneNex.Tests
             {
                 using (GuessTheElementForm form = OpenGame())
                 {
-                    SessionScreen session = Start(form, "radioModerate", "radioGuessAcro");
+                    SessionScreen session = Start(form, "radioModerate", "radioGuessName");
                     Element question = Field<Element>(session, "question");
                     Assert.Equal(question.Symbol, Field<Label>(session, "labelQuestion").Text);
 
