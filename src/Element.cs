@@ -214,13 +214,13 @@ namespace ElneNex
                             break;
                     }
                 }
+            }
 
-                //If this is the last line save it.
-                if (i == (lines.Length - 1))
-                {
-                    resultList.Add(new Element(thisShellConfiguration, thisElementGroup, thisAtomicNumber,
-                        thisYearDiscovered, thisAtomicMass, thisBoilingPoint, thisMeltingPoint, thisSymbol, headerName));
-                }
+            //Save the record still open after the last line, whatever that line is.
+            if (headerName != null)
+            {
+                resultList.Add(new Element(thisShellConfiguration, thisElementGroup, thisAtomicNumber,
+                    thisYearDiscovered, thisAtomicMass, thisBoilingPoint, thisMeltingPoint, thisSymbol, headerName));
             }
 
             return resultList.ToArray();

@@ -104,15 +104,16 @@ namespace ElneNex.Forms {
 					this.speechRecogEngine.SetInputToDefaultAudioDevice();
 					this.speechRecogEngine.SpeechRecognized += this.speechRecogEngine_SpeechRecognized;
 
-					var choices = new Choices (
-						this.elementList.Select (element => element.Name).ToArray());
+					// The phrases are what the buttons will show: names, or symbols in PresentAcronym.
+					var choices = new Choices (this.elementList.Select (element =>
+						this.gameType == GussingGameType.PresentElement ? element.Name : element.Symbol).ToArray());
 
 					var grammarBuilder = new GrammarBuilder (choices);
 					this.speechRecogEngine.LoadGrammar (new Grammar (grammarBuilder));
 					// Multiple keeps the engine listening across utterances until it is disposed.
 					this.speechRecogEngine.RecognizeAsync (RecognizeMode.Multiple);
 				} catch (Exception) {
-					Debugger.Break();
+					if (Debugger.IsAttached) Debugger.Break();
 				}
 			}
 
@@ -248,6 +249,8 @@ namespace ElneNex.Forms {
 
 
 		private void ShowScoreboard () {
+			// The session is over, so no later utterance may answer its last question again.
+			this.speechRecogEngine?.Dispose();
 			var scoreboard = new PostGameScreen();
 			scoreboard.SetMismatchCount (this.incorrect);
 			scoreboard.SetMatchCount (this.correct);
@@ -336,9 +339,10 @@ namespace ElneNex.Forms {
 
 		/// <summary>
 		/// A right answer moves on at once. A wrong one is counted and recorded, and the next round
-		/// starts only when the flash ends.
+		/// starts only when the flash ends; answers given during the flash are ignored.
 		/// </summary>
 		private void CheckAnswer (Element answer) {
+			if (this.timerFlicker.Enabled) return;
 			if (answer == this.question) {
 				this.correct++;
 				this.SetupRound();

@@ -51,7 +51,7 @@ namespace ElneNex.Tests
         public void DeserializeSkipsCommentsAndBlankLines()
         {
             string content = "; a comment\n\n" + Record.Replace("Symbol=C\n", "Symbol=C\n\n  ; another\n") + "\r\n" +
-                Record.Replace("Carbon", "Carbon Again");
+                Record.Replace("Carbon", "Carbon Again") + "; a last line that is a comment";
 
             Element[] result = Element.Deserialize(content);
 

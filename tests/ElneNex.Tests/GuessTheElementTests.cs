@@ -108,6 +108,8 @@ namespace ElneNex.Tests
                 Button right = ButtonOf(session, true);
 
                 ButtonOf(session, false).PerformClick();
+                ButtonOf(session, false).PerformClick();
+                right.PerformClick();
 
                 Assert.Equal(1, Field<int>(session, "incorrect"));
                 Assert.Same(question, Field<Element>(session, "question"));
@@ -146,8 +148,10 @@ namespace ElneNex.Tests
             }
         }
 
-        [Fact]
-        public void ATypedNameAnswersARoundOfGuessElementName()
+        [Theory]
+        [InlineData("radioGuessName")]
+        [InlineData("radioGuessAcro")]
+        public void ATypedButtonTextAnswersARoundInEitherMode(string mode)
         {
             TextReader original = Console.In;
             TypedInput input = new TypedInput();
@@ -156,11 +160,12 @@ namespace ElneNex.Tests
             {
                 using (GuessTheElementForm form = OpenGame())
                 {
-                    SessionScreen session = Start(form, "radioModerate", "radioGuessName");
+                    SessionScreen session = Start(form, "radioModerate", mode);
                     Element question = Field<Element>(session, "question");
-                    Assert.Equal(question.Symbol, Field<Label>(session, "labelQuestion").Text);
+                    bool names = mode == "radioGuessName";
+                    Assert.Equal(names ? question.Symbol : question.Name, Field<Label>(session, "labelQuestion").Text);
 
-                    input.Lines.Add("  " + question.Name.ToUpperInvariant());
+                    input.Lines.Add("  " + (names ? question.Name : question.Symbol).ToUpperInvariant());
 
                     WaitFor(() => Field<int>(session, "correct") == 1);
                     Assert.NotSame(question, Field<Element>(session, "question"));
