@@ -220,9 +220,8 @@ namespace ElneNex
             // The nucleus is 14% of the diagram, rounded, e.g. 200 px gives 28 px.
             int nucleusWidth = (int)(dimensions * 0.14 + 0.5);
             float scaledElectronWidth = ElectronOutlineScale / 100f * electronWidth;
-            // Space kept free of orbit spacing: nucleus, one electron, and the outline scale added
-            // as raw pixels.
-            double diagramNeededSpace = nucleusWidth + electronWidth + ElectronOutlineScale;
+            // Space kept free of orbit spacing: nucleus, one electron, and its scaled outline.
+            double diagramNeededSpace = nucleusWidth + electronWidth + scaledElectronWidth;
             float orbitOutlineScaled = OrbitWidth / 100f * electronWidth;
 
             if (UseSectionOrbits)
@@ -267,6 +266,7 @@ namespace ElneNex
                 float labelX = ((float)dimensions / 2) - (labelSize.Width / 2);
                 float labelY = ((float)dimensions / 2) - (labelSize.Height / 2);
                 graphics.DrawString(caption, font, CaptionForeBrush, labelX, labelY);
+                font.Dispose();
             }
             else if (NucleusType == NucleusDrawMode.Symbol && !string.IsNullOrEmpty(element.Symbol))
             {
@@ -276,6 +276,7 @@ namespace ElneNex
                 float labelX = ((float)dimensions / 2) - (labelSize.Width / 2);
                 float labelY = ((float)dimensions / 2) - (labelSize.Height / 2);
                 graphics.DrawString(element.Symbol, font, CaptionForeBrush, labelX, labelY);
+                font.Dispose();
             }
 
             using (Pen orbitPen = new Pen(OrbitColor, orbitOutlineScaled))
@@ -371,13 +372,15 @@ namespace ElneNex
         {
             // Starts at 2 pt, then grows by 0.5 pt until the text meets either bound. The returned
             // size is the first one that no longer fits in that direction, so it is one step too
-            // large.
-            font = new Font(font.FontFamily, 2, font.Style);
+            // large. The seed font and each size passed are disposed.
+            using (Font seed = font)
+                font = new Font(seed.FontFamily, 2, seed.Style);
             SizeF labelSize = Size.Empty;
 
             while (labelSize.Width < fitIn.Width && labelSize.Height < fitIn.Height)
             {
-                font = new Font(font.FontFamily, font.Size + 0.5f, font.Style);
+                using (Font previous = font)
+                    font = new Font(previous.FontFamily, previous.Size + 0.5f, previous.Style);
                 labelSize = graphics.MeasureString(text, font);
             }
             return font;
@@ -388,11 +391,13 @@ namespace ElneNex
         /// </summary>
         public void Dispose()
         {
-            // Only these three are disposed here; callers that replace brushes are responsible for
-            // the ones they set.
+            // The brushes set last are disposed here, with the pen and the caption font family.
             CaptionForeBrush.Dispose();
             NucleusOutlinePen.Dispose();
             NucleusFillBrush.Dispose();
+            EvenElectronsBrush.Dispose();
+            OddElectronsBrush.Dispose();
+            CaptionFontFamily.Dispose();
         }
     }
 }

@@ -72,7 +72,8 @@ namespace ElneNex.Forms
                 int bitmapSize = (int)(SmallestDimension * 0.9f);
                 if (bitmapSize > 1)
                 {
-                    // Earlier bitmaps are replaced without being disposed.
+                    // The earlier bitmap is disposed as it is replaced.
+                    diagramBitmap?.Dispose();
                     diagramBitmap = bohr.DrawToBitmap(bitmapSize, element);
                     Invalidate();
                 }
@@ -86,6 +87,7 @@ namespace ElneNex.Forms
             if (disposing)
             {
                 timer.Dispose();
+                diagramBitmap?.Dispose();
             }
         }
 
@@ -95,6 +97,7 @@ namespace ElneNex.Forms
         /// <param name="e">A <see cref="T:System.Windows.Forms.PaintEventArgs"/> that contains the event data.</param>
         protected override void OnPaint(PaintEventArgs e)
         {
+            base.OnPaint(e);
             if (diagramBitmap != null)
             {
                 Image rotated = diagramBitmap.Rotate(angle);
@@ -136,6 +139,7 @@ namespace ElneNex.Forms
         /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            base.OnMouseDown(e);
             // Each click moves to the next Rotation value, and past 2 it wraps to None; this
             // relies on the numbering of Rotation.
             if ((int)++orbitDirection > 2)

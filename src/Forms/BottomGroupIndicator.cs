@@ -95,13 +95,15 @@ namespace ElneNex.Forms
                 color = ElementGroupInfo.GetInfo(ElementGroup.Lanthanide).Color;
             else
                 color = BackColor;
-            e.Graphics.FillRectangle(new SolidBrush(color), UpperClientBounds);
+            using (SolidBrush brush = new SolidBrush(color))
+                e.Graphics.FillRectangle(brush, UpperClientBounds);
 
             if (hoveredGroup == ElementGroup.Actinide)
                 color = ElementGroupInfo.GetInfo(ElementGroup.Actinide).Color;
             else
                 color = BackColor;
-            e.Graphics.FillRectangle(new SolidBrush(color), LowerClientBounds);
+            using (SolidBrush brush = new SolidBrush(color))
+                e.Graphics.FillRectangle(brush, LowerClientBounds);
         }
 
         protected override void OnMouseLeave(EventArgs e)

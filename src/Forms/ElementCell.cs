@@ -114,7 +114,7 @@ namespace ElneNex.Forms
         /// <summary>
         /// Gets or sets the foreground color of the control.
         /// </summary>
-        [DefaultValue(typeof(Color), "Black")]
+        [DefaultValue(typeof(Color), "30, 30, 30")]
         public override Color ForeColor
         {
             get { return base.ForeColor; }

@@ -73,7 +73,7 @@ namespace ElneNex.Forms
         /// <summary>
         /// Gets or sets the foreground color of the control.
         /// </summary>
-        [DefaultValue(typeof(Color), "30, 30, 30")]
+        [DefaultValue(typeof(Color), "Black")]
         public override Color ForeColor
         {
             get { return base.ForeColor; }
@@ -113,7 +113,7 @@ namespace ElneNex.Forms
         {
             string longestCaption = string.Empty;
             SizeF biggestSize = Size.Empty;
-            // This Graphics is never disposed here.
+            // Disposed once the font is fitted.
             Graphics graphics = CreateGraphics();
 
             foreach (ElementGroupInfo info in ElementGroupInfo.Default)
@@ -137,9 +137,11 @@ namespace ElneNex.Forms
             // checked. Growth is 1 pt per step.
             while (graphics.MeasureString(longestCaption, adjusted).Width < elementRect.Width)
             {
-                adjusted = new Font(adjusted.FontFamily, adjusted.Size + 1, Font.Style);
+                using (Font previous = adjusted)
+                    adjusted = new Font(previous.FontFamily, previous.Size + 1, Font.Style);
             }
 
+            graphics.Dispose();
             Font = adjusted;
         }
 
@@ -188,7 +190,8 @@ namespace ElneNex.Forms
                 {
                     // The hovered cell gets a dark background, and its caption keeps its group
                     // color even when it is not isolated.
-                    e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(40, 40, 40)), buttonRects[i]);
+                    using (SolidBrush brush = new SolidBrush(Color.FromArgb(40, 40, 40)))
+                        e.Graphics.FillRectangle(brush, buttonRects[i]);
                 }
 
                 string caption = info.Caption;
@@ -198,7 +201,8 @@ namespace ElneNex.Forms
                 bool active = isolatedGroup == ElementGroup.None || isolatedGroup == info.Group; //If the element is in the isolated group/no element is being isolated.
                 // Groups outside the isolated one are drawn gray.
                 Color brushColor = active || hover ? info.Color : Color.FromArgb(60, 60, 60);
-                e.Graphics.DrawString(info.Caption, Font, new SolidBrush(brushColor), x, y);
+                using (SolidBrush brush = new SolidBrush(brushColor))
+                    e.Graphics.DrawString(info.Caption, Font, brush, x, y);
             }
         }
     }

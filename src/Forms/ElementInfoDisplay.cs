@@ -111,6 +111,12 @@ namespace ElneNex.Forms
             {
                 return;
             }
+            // The fonts fitted before are released, as each call fits five new ones.
+            symbolFont?.Dispose();
+            atomicNumberFont?.Dispose();
+            shellConfigFont?.Dispose();
+            atomicWeightFont?.Dispose();
+            nameFont?.Dispose();
             SizeF size = new SizeF(Width, Height * SYMBOL_SCALE);
             // Fitting to the sample "Uuo" rather than the real symbol gives every element the same
             // symbol size.

@@ -61,10 +61,13 @@ namespace ElneNex.Forms
                 float x = image.Width / 2f - size.Width / 2;
                 float y = image.Height / 2f - size.Height / 2;
                 g.DrawString(element.Symbol, newFont, Brushes.Black, x, y);
+                newFont.Dispose();
             }
+            font.Dispose();
 
             // Convert the image to an icon.
             Icon = Icon.FromHandle(((Bitmap)image).GetHicon());
+            image.Dispose();
         }
 
         private void SetText()
@@ -131,6 +134,7 @@ namespace ElneNex.Forms
                         // instead of ending the program.
                         ex.ShowError();
                     }
+                    image.Dispose();
                 }
             }
         }
